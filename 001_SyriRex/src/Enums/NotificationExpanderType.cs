@@ -1,0 +1,11 @@
+namespace SyriRex.Enums
+{
+    /// <summary>
+    /// Visual style of a notification expander.
+    /// </summary>
+    public enum NotificationExpanderType
+    {
+        Warning,
+        Information
+    }
+}

@@ -1,0 +1,10 @@
+namespace SyriRex.Interfaces
+{
+    /// <summary>
+    /// Supplies the running app's version string.
+    /// </summary>
+    public interface IVersionHelper
+    {
+        string GetAppVersion();
+    }
+}
