@@ -33,9 +33,9 @@ namespace SyriRex.Comparers
             if (info?.SustainedVirologicResponse?.Average is null)
                 return double.MinValue;
 
-            // Very low evidence loses 1000, which drops the option below any option with better
+            // Low evidence loses 1000, which drops the option below any option with better
             // evidence.
-            var evidencePenalty = info.QualityOfEvidence == QualityOfEvidence.VeryLow ? 1000 : 0;
+            var evidencePenalty = info.QualityOfEvidence == QualityOfEvidence.Low ? 1000 : 0;
 
             // For example 95 response, "10" events, cost 60000, 12 weeks: 95 - 0.2 - 0.5 - 0.12 =
             // 94.18, plus a tiny patient-count tie-break.

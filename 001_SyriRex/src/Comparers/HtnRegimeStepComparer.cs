@@ -58,9 +58,9 @@ namespace SyriRex.Comparers
             if (bloodPressureControl is null)
                 return double.MinValue;
 
-            var evidencePenalty = info.QualityOfEvidence == QualityOfEvidence.VeryLow ? 1000 : 0;
+            var evidencePenalty = info.QualityOfEvidence == QualityOfEvidence.Low ? 1000 : 0;
 
-            // For example control 70, events 10, cost 1000: 70 - 10 - 0.75 = 59.25; very low
+            // For example control 70, events 10, cost 1000: 70 - 10 - 0.75 = 59.25; low
             // evidence subtracts a further 1000.
             return
                 bloodPressureControl.Value

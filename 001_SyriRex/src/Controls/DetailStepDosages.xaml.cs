@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using SyriRex.Models.Htn;
 using SyriRex.Resources;
-using SyriRex.Models.Common;
 
 namespace SyriRex.Controls
 {

@@ -27,6 +27,11 @@ namespace SyriRex.IoC
     static IContainer _container;
 
     /// <summary>
+    /// Environment variable holding a backend base address, ending with a slash.
+    /// </summary>
+    public const string BackendUriSetting = "SYRIREX_BACKEND_URI";
+
+    /// <summary>
     /// Builds the container once per app start from the target environment and the app identity
     /// sent with each request.
     /// </summary>
@@ -73,7 +78,7 @@ namespace SyriRex.IoC
       builder.RegisterType<BackendService>().As<IBackendService>();
       builder.RegisterType<Logger>().As<ILogger>();
       builder.RegisterType<ApplicationProperties>().As<IApplicationProperties>();
-      builder.RegisterType<Navigation>().As<INavigation>();
+      builder.RegisterType<Navigation>().As<Interfaces.INavigation>();
       builder.RegisterType<PatientProfileService>().As<IPatientProfileService>();
       builder.RegisterType<TherapyService>().As<ITherapyService>();
       builder.RegisterType<DomainChoiceService>().As<IDomainChoiceService>();
@@ -116,10 +121,17 @@ namespace SyriRex.IoC
     }
 
     /// <summary>
+    /// The setting BackendUriSetting, where set, points every environment at that address. Otherwise
     /// Debug shares the QA backend; any unlisted environment falls through to production.
     /// </summary>
     static BackendBaseUri GetBackendUri(AppEnvironment environment)
     {
+      var configuredUri = System.Environment.GetEnvironmentVariable(BackendUriSetting);
+      if (!string.IsNullOrEmpty(configuredUri))
+      {
+        return configuredUri;
+      }
+
       return environment switch
       {
         AppEnvironment.Debug => "https://qa.backend.example/",

@@ -42,7 +42,7 @@ namespace SyriRex.ViewModels
         /// </summary>
         private bool CanSelectDomain(MenuItem domain)
         {
-            if (!CanNavigate())
+            if (!CanNavigate(domain))
             {
                 return false;
             }
@@ -70,9 +70,9 @@ namespace SyriRex.ViewModels
                     IsEnabled = d.IsEnabled
                 }).ToList();
 
-            // A missing hypercholesterolemia domain counts as enabled, so the flag is true only
+            // A missing hypertension domain counts as enabled, so the flag is true only
             // when it exists and is disabled.
-            HtnIsNotEnabled = !(Domains.FirstOrDefault(d => d.DomainId == Shared.Enum.Domain.HypercholesterolemiaTreatment)?.IsEnabled ?? true);
+            HtnIsNotEnabled = !(Domains.FirstOrDefault(d => d.DomainId == Shared.Enum.Domain.Hypertension)?.IsEnabled ?? true);
         }
 
         private async Task SelectDomain(MenuItem menuItem)

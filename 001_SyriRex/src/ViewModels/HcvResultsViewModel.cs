@@ -8,7 +8,6 @@ using SyriRex.Interfaces;
 using SyriRex.IoC;
 using SyriRex.Models;
 using SyriRex.Models.Hcv;
-using SyriRex.Models.Request;
 using SyriRex.Resources;
 using SyriRex.Services;
 using SyriRex.Shared.Dto;

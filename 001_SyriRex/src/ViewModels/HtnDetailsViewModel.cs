@@ -95,10 +95,10 @@ namespace SyriRex.ViewModels
                 SummaryInfo = param.RegimeStep != null ? param.RegimeStep : Regime.LastStep;
                 // The converter output is cast with "as", so any non-string result becomes null. A
                 // null ThreeMonthsInfo passes null to the converter instead of throwing.
-                ThreeMonthBloodPressureControl = ((BloodPressureControlType == BloodPressureControlType.BloodPressureControl)
+                ThreeMonthBloodPressureControl = ((BloodPressureControlType == BloodPressureControlType.LessThan140)
 					? _confidenceIntervalToAveragePercentageConverter.Convert(SummaryInfo.ThreeMonthsInfo?.BloodPressureControl, typeof(string), null, null)
 					: _confidenceIntervalToAveragePercentageConverter.Convert(SummaryInfo.ThreeMonthsInfo?.BloodPressureLessThan140OrMinus20, typeof(string), null, null)) as string;
-                SixMonthBloodPressureControl = ((BloodPressureControlType == BloodPressureControlType.BloodPressureControl)
+                SixMonthBloodPressureControl = ((BloodPressureControlType == BloodPressureControlType.LessThan140)
 					? _confidenceIntervalToAveragePercentageConverter.Convert(SummaryInfo.SixMonthsInfo?.BloodPressureControl, typeof(string), null, null)
 					: _confidenceIntervalToAveragePercentageConverter.Convert(SummaryInfo.SixMonthsInfo?.BloodPressureLessThan140OrMinus20, typeof(string), null, null)) as string;
                 // A non-null RegimeStep means one fixed step was chosen. The fixed-details

@@ -58,9 +58,9 @@ namespace SyriRex.ViewModels
             }
         }
 
-        public bool HbvWarningIsVisible => ProfileTriggersWarning(ProfileOptionNoticeType.HbvWarning);
+        public bool HbvWarningIsVisible => ProfileTriggersWarning(ProfileOptionNoticeType.Hbv);
         
-        public bool AcuteInfectionInfoIsVisible => ProfileTriggersWarning(ProfileOptionNoticeType.AcuteInfectionNote);
+        public bool AcuteInfectionInfoIsVisible => ProfileTriggersWarning(ProfileOptionNoticeType.AcuteInfection);
 
         /// <summary>
         /// Latched: once set by opening the matching question, this stays true for the life of the
@@ -143,12 +143,12 @@ namespace SyriRex.ViewModels
                 arg.Selected = false;
             };
 
-            if (arg.NoticeType == ProfileCategoryNoticeType.HtnEtiologyNote)
+            if (arg.NoticeType == ProfileCategoryNoticeType.HtnEtiologyInfo)
             {
                 _triggeredHtnEtiologyInfo = true;
                 RaisePropertyChanged(nameof(HtnEtiologyInfoIsVisible));
             }
-            else if (arg.NoticeType == ProfileCategoryNoticeType.HtnComorbidityNote)
+            else if (arg.NoticeType == ProfileCategoryNoticeType.HtnComorbidityInfo)
             {
                 _triggeredHtnComorbidityInfo = true;
                 RaisePropertyChanged(nameof(HtnComorbidityInfoIsVisible));
@@ -167,11 +167,11 @@ namespace SyriRex.ViewModels
             // doing nothing.
             switch (_domain)
             {
-                case Domain.Hcv:
+                case Domain.HepatitisC:
                     HcvResultsView hcvResultView = new HcvResultsView();
                     await _navigation.PushAsync(hcvResultView, new PatientProfile(model));
                     break;
-                case Domain.Htn:
+                case Domain.Hypertension:
 
                     HtnResultsView htnResultsView = new HtnResultsView();
 
@@ -182,14 +182,14 @@ namespace SyriRex.ViewModels
 
         /// <summary>
         /// Search is allowed only when the options are loaded, no navigation is running, and every
-        /// DisableWithoutSelection question either has an answer or is disabled. A null list counts
+        /// Single question either has an answer or is disabled. A null list counts
         /// as not searchable.
         /// </summary>
         private bool CanSearch(object arg)
         {
             if (!(ProfileOptions?.All(o =>
             {
-                if (o.Type == SelectType.DisableWithoutSelection && !o.OptionItems.Any(optionItem => optionItem.Selected == true))
+                if (o.Type == SelectType.Single && !o.OptionItems.Any(optionItem => optionItem.Selected == true))
                 {
                     return !o.IsEnabled;
                 }
@@ -255,7 +255,7 @@ namespace SyriRex.ViewModels
 
             // Runs on every selection change, so while the note applies the forced answers are
             // reapplied each time.
-            if (ProfileTriggersWarning(ProfileOptionNoticeType.AcuteInfectionNote))
+            if (ProfileTriggersWarning(ProfileOptionNoticeType.AcuteInfection))
             {
                 if (acuteInfectionOption != null)
                 {

@@ -99,7 +99,7 @@ namespace SyriRex.ViewModels
         {
             // Single-choice questions cannot be confirmed empty; other types can always be
             // confirmed.
-            if (Type == Shared.Enum.SelectType.DisableWithoutSelection)
+            if (Type == Shared.Enum.SelectType.Single)
             {
                 return Options?.Any(o => o.Selected == true) == true && !_navigation.IsNavigating;
             }
@@ -116,7 +116,7 @@ namespace SyriRex.ViewModels
             // Single choice: clear every option first so at most one stays selected, then confirm
             // at once. Tapping the selected option leaves none selected, and confirm is then
             // blocked.
-            if (Type == Shared.Enum.SelectType.DisableWithoutSelection)
+            if (Type == Shared.Enum.SelectType.Single)
             {
                 foreach (var option in Options)
                 {
@@ -125,7 +125,7 @@ namespace SyriRex.ViewModels
             }
             tappedOption.Selected = !(tappedOption.Selected == true);
 
-            if (Type == Shared.Enum.SelectType.DisableWithoutSelection)
+            if (Type == Shared.Enum.SelectType.Single)
             {
                 await Confirm();
             }

@@ -14,14 +14,6 @@ namespace SyriRex.Views
         private StackLayout StackLayout;
 
         /// <summary>
-        /// Creates an instance of <see cref="HcvDetailsView"/>
-        /// </summary>
-        public HcvDetailsView()
-        {
-            InitializeComponent();
-        }
-
-        /// <summary>
         /// Builds the whole page in code. Bindings with this page as source and a "BindingContext."
         /// path follow the page's view model. The guideline list binds without a source and
         /// inherits the context through the tree.
@@ -97,7 +89,7 @@ namespace SyriRex.Views
             var adverseEventsLayout = new StackLayout { Spacing = 20 };
             adverseEventsLayout.SetBinding(BindableLayout.ItemsSourceProperty,
                 new Binding("BindingContext.DosageAdverseEvents", source: this));
-            BindableLayout.SetItemTemplate(adverseEventsLayout, new DataTemplate(LoadDosageAdverseEventTemplate));
+            BindableLayout.SetItemTemplate(adverseEventsLayout, AdverseEventsTemplate);
             BindableLayout.SetEmptyView(adverseEventsLayout, new Label
             {
                 Style = GetResource<Style>("SmallText"),
@@ -121,7 +113,7 @@ namespace SyriRex.Views
 
             var guidelinesLayout = new StackLayout();
             guidelinesLayout.SetBinding(BindableLayout.ItemsSourceProperty, new Binding("GuidelineLinks"));
-            BindableLayout.SetItemTemplate(guidelinesLayout, new DataTemplate(LoadGuidelineLinkTemplate));
+            BindableLayout.SetItemTemplate(guidelinesLayout, UrlOpenLinkTemplate);
             stackLayout.Children.Add(CreateExpander("GuidelineRecommendations", guidelinesLayout));
 
             StackLayout = stackLayout;

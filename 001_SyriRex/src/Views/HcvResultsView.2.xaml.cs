@@ -11,6 +11,18 @@ namespace SyriRex.Views {
     
     public partial class HcvResultsView : global::Xamarin.Forms.ContentPage {
         
+        private ContentPage TherapyListViewRoot;
+
+        /// <summary>
+        /// Loads the regimen group template for the page that holds it.
+        /// </summary>
+        private class p {
+            public object[] parentValues;
+            public HcvResultsView root;
+
+            public object LoadDataTemplate() => root.LoadResultTemplate();
+        }
+
         /// <summary>
         /// Builds the page in code; the info button shows only when groups exist, the not-found
         /// message only when groups are empty.

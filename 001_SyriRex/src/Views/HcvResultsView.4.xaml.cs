@@ -126,12 +126,8 @@ namespace SyriRex.Views
             {
                 Path = "Regimes"
             });
-            BindableLayout.SetItemTemplate(resultExpandedContent, new DataTemplate(() =>
-                {
-                    // Each regimen step gets this card's expander and this page, and starts with a
-                    // neutral action sheet.
-                    return new Controls.ResultStep(resultExpander, this) { RegimeStepActionSheetContent = new ActionSheetContent { State = ActionSheetState.Neutral } };
-                }));
+            // Each regimen gets the regimen block, with its therapies as rows.
+            BindableLayout.SetItemTemplate(resultExpandedContent, new DataTemplate(() => CreateRegimenStepView(new DataTemplate(CreateResultRowTemplate))));
 
             resultExpander.SetValue(Controls.ResultExpander.ResultExpandedContentProperty, resultExpandedContent);
             resultView.SetValue(Controls.LazyView.LazyContentProperty, resultExpander);

@@ -4,98 +4,13 @@ using SyriRex.ViewModels;
 using SyriRex.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using SyriRex.Helpers;
 using System.Threading.Tasks;
 using Xamarin.Essentials;
-using SyriRex.Shared.Models.Results;
 
 namespace SyriRex.Views
 {
 	public partial class HcvResultsView : ContentPage
 	{
-		/// <summary>
-		/// Set only after a PDF path is returned, so later taps skip regeneration and reopen
-		/// nothing; a failed attempt leaves it false and can be retried.
-		/// </summary>
-		bool _pdfBuilt = false;
-		public HcvResultsView()
-		{
-			InitializeComponent();
-			BindingContext = BuildHcvResultsViewModel();
-			NavigationPage.SetHasNavigationBar(this, false);
-			// Any stored theme other than Light, including none stored yet, falls through to the
-			// dark tab bar colours.
-			if (Preferences.Get(nameof(Settings.Theme), "") == Theme.Light.ToString())
-			{
-				Shell.SetTabBarBackgroundColor(this, (Color)Application.Current.Resources["BackgroundLight"]);
-				Shell.SetTabBarTitleColor(this, (Color)Application.Current.Resources["ColorAccentDark"]);
-			}
-			else
-			{
-				Shell.SetTabBarBackgroundColor(this, (Color)Application.Current.Resources["ColorPrimaryDark"]);
-				Shell.SetTabBarTitleColor(this, (Color)Application.Current.Resources["BackgroundLight"]);
-			}
-		}
-		private async Task GeneratePDF()
-		{
-			try
-			{
-				if (_pdfBuilt)
-					return;
-				var htnResult = BindingContext as HcvResultsViewModel;
-				// Throws if the binding context is not an HcvResultsViewModel, which the catch
-				// turns into the error toast.
-				string path = await htnResult.GeneratePdf();
-				// Marked before the file is opened, so an error while launching still blocks
-				// regeneration on later taps.
-				_pdfBuilt = true;
-				await Launcher.OpenAsync(new OpenFileRequest
-				{
-					Title = "Aufklärungsbogen",
-					File = new ReadOnlyFile(path)
-				});
-			}
-			catch (Exception)
-			{
-				ToastHelper.MakeToastFenvidexFonts(LocalizationResourceManager.Instance["PDFGenerationError"]);
-			}
-		}
-		/// <summary>
-		/// Async void is needed for the event handler signature; GeneratePDF catches its own
-		/// exceptions so none escape here.
-		/// </summary>
-		async void ButtonPatientInforamtionSheet_Clicked(System.Object sender, System.EventArgs e) =>
-			await GeneratePDF();
-
-		void ShowRegimen(object sender, EventArgs e)
-		{
-			// Toggles the description: collapsing restores the dark text and down arrow, expanding
-			// uses the accent colour and up arrow.
-			if (RegimenDescribtion.IsVisible)
-			{
-				Regimen.TextColor = Color.FromHex("#030303");
-				RegimenArrow.Source = ImageSource.FromFile("purpleDownArrow.png");
-				RegimenDescribtion.IsVisible = false;
-			}
-			else if (RegimenDescribtion.IsVisible == false)
-			{
-				Regimen.TextColor = Color.FromHex("#8646F4");
-				RegimenArrow.Source = ImageSource.FromFile("purpleUpArrow.png");
-				RegimenDescribtion.IsVisible = true;
-			}
-		}
-
-		HcvResultsViewModel BuildHcvResultsViewModel()
-		{
-			Result result = (App.Current as App).CurrentResult;
-			HcvResultsViewModel htnResultsViewModel = new HcvResultsViewModel(result);
-			// The price disclaimer is only switched on, never off, so it stays at the view model's
-			// default when no therapy is eligible.
-			if (result.IsAtLeastOneTherapyEligable())
-				htnResultsViewModel.HasPriceDisclaimer = true;
-			return htnResultsViewModel;
-		}
-
 		View CreateRegimenStepView(DataTemplate therapyTemplate)
 		{
 			var root = new StackLayout { Spacing = 0 };
@@ -182,19 +97,5 @@ namespace SyriRex.Views
 				Style = FindResource<Style>("HtnResultStepTableHeaderLabel"),
 				Text = Translate(textKey)
 			};
-
-		string Translate(string key) =>
-			((IMarkupExtension<string>)new SyriRex.Resources.TranslateExtension { Text = key }).ProvideValue(null);
-
-		/// <summary>
-		/// Page resources win over application resources; a key missing from both throws, and a
-		/// value of another type fails the cast.
-		/// </summary>
-		T FindResource<T>(string key)
-		{
-			if (Resources != null && Resources.TryGetValue(key, out object value))
-				return (T)value;
-			return (T)Application.Current.Resources[key];
-		}
 	}
 }

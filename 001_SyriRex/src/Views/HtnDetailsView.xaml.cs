@@ -9,6 +9,7 @@ namespace SyriRex.Views {
     public partial class HtnDetailsView : ContentPage {
         public HtnDetailsView() {
             InitializeComponent();
+            BindableLayout.SetItemTemplate(GuidelineLinks, CreateExternalLinkTemplate());
         }
 
         private void ExpandAll_Tapped(object sender, EventArgs e) {

@@ -1,11 +1,9 @@
-using AsyncAwaitBestPractices;
 using System;
 using SyriRex.Controls;
 using SyriRex.Enums;
 using SyriRex.Models.Htn;
 using SyriRex.Resources;
 using SyriRex.Shared.Enum;
-using SyriRex.Views.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -184,10 +182,10 @@ namespace SyriRex.Views
 
             var detailsLabel = new PointerCursorLabel { Margin = new Thickness(0, 0, 0, 3) };
             Grid.SetColumn(detailsLabel, 1);
-            // The details link is hidden for the NoTherapy regimen type, but the tap still sits on
+            // The details link is hidden for the Unspecified regimen type, but the tap still sits on
             // the whole title grid.
             detailsLabel.SetBinding(VisualElement.IsVisibleProperty,
-                new Binding("Type", converter: FindResource<IValueConverter>("EnumInequalityConverter"), converterParameter: RegimeType.NoTherapy));
+                new Binding("Type", converter: FindResource<IValueConverter>("EnumInequalityConverter"), converterParameter: RegimeType.Unspecified));
             detailsLabel.Style = FindResource<Style>("SmallLinkLabel");
             detailsLabel.Text = Translate("Details", true);
             detailsLabel.VerticalOptions = LayoutOptions.End;
@@ -199,7 +197,7 @@ namespace SyriRex.Views
             stepsLayout.SetBinding(BindableLayout.ItemsSourceProperty, "RegimeSteps");
             // A step view is created for each entry in RegimeSteps; an empty collection leaves
             // this area blank.
-            BindableLayout.SetItemTemplate(stepsLayout, new DataTemplate(CreateRegimeStepView));
+            BindableLayout.SetItemTemplate(stepsLayout, CreateRegimeStepTemplate());
             regimeGrid.Children.Add(stepsLayout);
 
             var separator = new BoxView

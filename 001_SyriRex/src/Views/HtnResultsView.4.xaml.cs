@@ -11,11 +11,6 @@ namespace SyriRex.Views
 
     public partial class HtnResultsView : ContentPage
     {
-        public HtnResultsView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// One template instance is created per regime step, made up of a header, a period table
         /// and an optional separator.
@@ -58,11 +53,11 @@ namespace SyriRex.Views
                 Grid.SetColumn(detailsLabel, 1);
                 // Visibility depends on the enclosing regime's Type, not the step's, so the source
                 // walks up to the nearest HtnRegime binding context; the link shows only when that
-                // type equals RegimeType.Alternative.
+                // type equals RegimeType.Fixed.
                 detailsLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding(
                     "Type",
                     converter: (IValueConverter)FindTemplateResource("EnumEqualityConverter"),
-                    converterParameter: RegimeType.Alternative,
+                    converterParameter: RegimeType.Fixed,
                     source: new RelativeBindingSource(RelativeBindingSourceMode.FindAncestorBindingContext, typeof(HtnRegime))));
                 headerGrid.Children.Add(detailsLabel);
 
@@ -175,16 +170,6 @@ namespace SyriRex.Views
             if (Resources != null && Resources.TryGetValue(key, out var value))
                 return value;
             return Application.Current.Resources[key];
-        }
-
-        /// <summary>
-        /// The translate markup extension is called directly with no service provider, which lets
-        /// code-built labels use the same localisation as XAML.
-        /// </summary>
-        private static string Translate(string key, bool lowerCase = false)
-        {
-            IMarkupExtension<string> extension = new TranslateExtension { Text = key, LowerCase = lowerCase };
-            return extension.ProvideValue(null);
         }
     }
 }

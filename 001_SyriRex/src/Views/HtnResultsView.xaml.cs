@@ -8,7 +8,11 @@ namespace SyriRex.Views
 {
     public partial class HtnResultsView : ContentPage
     {
-        public HtnResultsView() => InitializeComponent();
+        public HtnResultsView()
+        {
+            InitializeComponent();
+            BindableLayout.SetItemTemplate(ExpanderGrid, new DataTemplate(CreateRegimeResultView));
+        }
 
         private void DurationChanged(object sender, EventArgs e)
         {

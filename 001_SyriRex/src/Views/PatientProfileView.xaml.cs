@@ -1,6 +1,5 @@
 using System;
 using SyriRex.Controls;
-using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
