@@ -74,13 +74,18 @@ namespace Headless
             page.ForceLayout();
         }
 
+        /// <summary>
+        /// Gives the views the platform's part, as a renderer does: they can be measured, and their
+        /// scroll requests are answered.
+        /// </summary>
         private static void Watch(Element element)
         {
             if (element == null)
                 return;
-            foreach (var scrollView in Enumerable.Prepend(element.Descendants(), element).OfType<ScrollView>())
+            foreach (var view in Enumerable.Prepend(element.Descendants(), element).OfType<VisualElement>())
             {
-                if (_scrollViews.Add(scrollView))
+                view.IsPlatformEnabled = true;
+                if (view is ScrollView scrollView && _scrollViews.Add(scrollView))
                     scrollView.ScrollToRequested += Scroll;
             }
         }
