@@ -131,7 +131,10 @@ namespace SyriRex.Tests
         /// Views of type T on the page that are shown: they and every parent visible.
         /// </summary>
         public static IEnumerable<T> Shown<T>(Element root) where T : VisualElement =>
-            root.Descendants().OfType<T>().Where(IsShown);
+            InPageOrder(root).OfType<T>().Where(IsShown);
+
+        private static IEnumerable<Element> InPageOrder(Element root) =>
+            ((IElementController)root).LogicalChildren.SelectMany(InPageOrder).Prepend(root);
 
         public static bool IsShown(VisualElement element)
         {
