@@ -85,6 +85,8 @@ namespace SyriRex.Views
 				HeightRequest = 1
 			};
 			Grid.SetRow(separator, 3);
+			// The last regimen of a group has no separator.
+			separator.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsNotLastItem"));
 			grid.Children.Add(separator);
 
 			root.Children.Add(grid);
