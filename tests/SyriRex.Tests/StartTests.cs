@@ -72,7 +72,7 @@ namespace SyriRex.Tests
             var backend = Phone.StartBackend(data => data["domains"][1]["isEnabled"] = false);
             var phone = await Phone.Start(backendAddress: backend);
             var viewModel = Phone.ViewModelOf<ChooseDomainViewModel>(phone.Page);
-            await Phone.Until(() => viewModel.Domains.Count == 2);
+            await Phone.Until(() => viewModel.HtnIsNotEnabled);
 
             var buttons = Phone.Shown<Button>(phone.Page).ToList();
             Assert.True(buttons[0].IsEnabled);
