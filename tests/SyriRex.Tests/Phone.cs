@@ -12,6 +12,7 @@ using Rg.Plugins.Popup.Services;
 using SyriRex.Enums;
 using SyriRex.Interfaces;
 using SyriRex.IoC;
+using SyriRex.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
@@ -78,7 +79,13 @@ namespace SyriRex.Tests
 
             var app = new App(AppEnvironment.Debug);
             HeadlessPlatform.Start(app);
-            return new Phone(app, propertiesFolder);
+            var phone = new Phone(app, propertiesFolder);
+            if (phone.Page.BindingContext is ChooseDomainViewModel chooser)
+            {
+                // The domain buttons are built from the backend's answer while the test goes on.
+                await Until(() => phone.Popups.Count > 0 || chooser.Domains.Count > 0 && Shown<Button>(phone.Page).Count() == chooser.Domains.Count);
+            }
+            return phone;
         }
 
         /// <summary>
@@ -120,10 +127,25 @@ namespace SyriRex.Tests
         /// </summary>
         public static async Task Until(Func<bool> condition)
         {
-            for (var waited = 0; !condition(); waited += 20)
+            for (var waited = 0; !Holds(condition); waited += 20)
             {
                 Assert.True(waited < 10000, "timed out");
                 await Task.Delay(20);
+            }
+        }
+
+        /// <summary>
+        /// A page that the app is still changing may not hold yet.
+        /// </summary>
+        private static bool Holds(Func<bool> condition)
+        {
+            try
+            {
+                return condition();
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
             }
         }
 
