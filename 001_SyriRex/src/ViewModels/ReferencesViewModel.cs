@@ -1,4 +1,3 @@
-using AsyncAwaitBestPractices;
 using AsyncAwaitBestPractices.MVVM;
 using System.Collections.Generic;
 using System.Linq;
