@@ -36,6 +36,9 @@ foreach (var page in PopupNavigation.Instance.PopupStack.Prepend(HeadlessPlatfor
     }
 }
 
+// The phone puts the app to sleep as the example ends, which saves its properties.
+await app.SendSleepAsync();
+
 static bool IsShown(VisualElement element)
 {
     for (var e = element; e != null; e = e.Parent as VisualElement)

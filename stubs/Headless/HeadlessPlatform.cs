@@ -44,6 +44,7 @@ namespace Headless
                     Show(application);
             };
             Show(application);
+            application.SendStart();
         }
 
         public static Page CurrentPage(Application application) =>
