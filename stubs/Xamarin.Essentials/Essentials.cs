@@ -1,7 +1,7 @@
 // Stand-in for the device part of Xamarin.Essentials (the served netstandard build only throws),
 // posing as an Android phone. It holds the members the app calls, with the package's signatures, since
 // the app is compiled against the package and runs against this. Launcher and Email print what the
-// phone would open or compose.
+// phone would open or compose; a phone without an e-mail client (HasEmailClient false) cannot compose.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -79,10 +79,18 @@ namespace Xamarin.Essentials
         public List<string> To { get; set; } = new List<string>();
     }
 
+    public class FeatureNotSupportedException : NotSupportedException
+    {
+    }
+
     public static class Email
     {
+        public static bool HasEmailClient { get; set; } = true;
+
         public static Task ComposeAsync(EmailMessage message)
         {
+            if (!HasEmailClient)
+                throw new FeatureNotSupportedException();
             Console.WriteLine($"Email composes to {string.Join(", ", message.To)}, subject \"{message.Subject}\" ({message.BodyFormat}):");
             Console.WriteLine(message.Body);
             return Task.CompletedTask;

@@ -78,6 +78,34 @@ namespace SyriRex.Tests
         }
 
         [Fact]
+        public async Task AHypertensionDosageWithoutDosesSortsFirst()
+        {
+            var steps = new[] { Step(50, QualityOfEvidence.Medium, 90, "B", "A") };
+            var answers = new Answers
+            {
+                Htn = new HtnRegimeDetailsResponse
+                {
+                    References = new List<DetailReferenceDto>(),
+                    AdverseEvents = new List<AdverseEventsDto>(),
+                    RegimeSteps = new List<HtnRegimeStepDetailDto>
+                    {
+                        new HtnRegimeStepDetailDto
+                        {
+                            Index = 1,
+                            MedicinDosages = new List<HtnMedicinDosageDto> { Dosage("A"), new HtnMedicinDosageDto { MedicinDoses = new List<MedicinDoseValueDto>() }, new HtnMedicinDosageDto() }
+                        }
+                    }
+                }
+            };
+            var viewModel = new HtnDetailsViewModel(new Localize(), answers, new Navigation(PopupNavigation.Instance), null);
+
+            await viewModel.OnNavigated(new HtnDetailsViewModelParameter { Regime = new HtnRegime { Id = 1, RegimeSteps = steps, LastStep = steps[0] } });
+
+            Assert.Equal(new int?[] { 0, null, 1 }, viewModel.Dosages.Select(d => d.MedicinDoses?.Count));
+            Assert.Equal(new int?[] { 0, null, 1 }, viewModel.RegimeSteps.Single().MedicinDosages.Select(d => d.MedicinDoses?.Count));
+        }
+
+        [Fact]
         public async Task AHepatitisCTherapyListsAdverseEventsBySortOrderThenNameAndMarksItsLastReference()
         {
             await Phone.Start();

@@ -4,6 +4,7 @@ using AsyncAwaitBestPractices.MVVM;
 using SyriRex.Controls;
 using SyriRex.ViewModels;
 using SyriRex.Views;
+using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xunit;
 using MenuItem = SyriRex.Controls.MenuItem;
@@ -58,6 +59,7 @@ namespace SyriRex.Tests
 
             var texts = Phone.Texts(phone.PageOf<AppInfoView>());
             Assert.Contains("V 1.0.0.0", texts);
+            Assert.Contains("Last update Hepatitis C: Mar 2024", texts);
             Assert.Contains("Last update Hypertension: Jun 2024", texts);
             Assert.DoesNotContain("Navigating to AppInfoView", Phone.BackendLog);
         }
@@ -132,6 +134,16 @@ namespace SyriRex.Tests
             await ((IAsyncCommand)Phone.Shown<OpenEmailMenuItem>(phone.Page).Single().Command).ExecuteAsync();
 
             Assert.EndsWith("Email composes to contact@clinic-app.example, subject \"\" (PlainText):\n\n", Phone.Screen);
+
+            Email.HasEmailClient = false;
+            try
+            {
+                await ((IAsyncCommand)Phone.Shown<OpenEmailMenuItem>(phone.Page).Single().Command).ExecuteAsync();
+            }
+            finally
+            {
+                Email.HasEmailClient = true;
+            }
         }
 
         [Fact]

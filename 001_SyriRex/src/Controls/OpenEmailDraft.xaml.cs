@@ -68,10 +68,13 @@ namespace SyriRex.Controls
                     BodyFormat = EmailBodyFormat.PlainText
                 });
             }
+            catch (FeatureNotSupportedException)
+            {
+                // No e-mail client on this device: there is nothing to compose the draft in.
+            }
             finally
             {
-                // In finally, so the follow-up command runs even when composing throws; the
-                // exception still propagates afterwards.
+                // In finally, so the follow-up command runs even when composing fails.
                 PostEmailTappedCommand?.Execute(this);
             }
         }

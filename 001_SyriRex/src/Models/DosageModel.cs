@@ -40,7 +40,7 @@ namespace SyriRex.Models
                 // Doses whose key is missing from doseKeyOrder get rank 0 and sort ahead of ranked
                 // ones; OrderBy is stable, so ties keep their input order. For example, ranks
                 // {B:1, A:2} with doses A, C, B give C, B, A.
-                MedicinDoses = htnDosage.MedicinDoses.OrderBy(m => doseKeyOrder.ContainsKey(m.NameKey) ? doseKeyOrder[m.NameKey] : 0).ToList();
+                MedicinDoses = htnDosage.MedicinDoses?.OrderBy(m => doseKeyOrder.ContainsKey(m.NameKey) ? doseKeyOrder[m.NameKey] : 0).ToList();
                 TimeFrequency = htnDosage.TimeFrequency;
                 TimeUnitKey = htnDosage.TimeUnitKey;
                 Warning = htnDosage.Warning;

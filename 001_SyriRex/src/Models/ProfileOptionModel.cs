@@ -56,6 +56,7 @@ namespace SyriRex.Models
       {
         SetProperty(ref _isEnabled, value);
         RaisePropertyChanged(nameof(DisplayText));
+        RaisePropertyChanged(nameof(DisplayTextIsPlaceholder));
       }
     }
 

@@ -33,16 +33,10 @@ namespace SyriRex.ViewModels
         public override async Task OnNavigated(object parameter = null)
         {
             Version = DependencyService.Get<IVersionHelper>().GetAppVersion();
-            // Indexes the second entry only, so fewer than two domain versions throws
-            // ArgumentOutOfRangeException.
             var allDatabaseVersions = (await _appInfoService.GetDatabaseUpdateVersions())
                 .DatabaseDomainVersions.ToList();
 
-            // Only one database version is shown even though the service returns several.
-            DatabaseVersions = new System.Collections.Generic.List<DatabaseDomainVersion>
-            {
-                allDatabaseVersions[1]
-            };
+            DatabaseVersions = allDatabaseVersions;
         }
 
         protected override void InvalidateCommands(object sender, System.ComponentModel.PropertyChangedEventArgs e)

@@ -130,9 +130,9 @@ namespace SyriRex.ViewModels
                         return new HtnDetailStepModel(s, doseKeyOrder);
                     }).ToList();
                     // Each dosage group is sorted by the position of its first medicine's name key
-                    // in doseKeyOrder. Keys not found sort as 0, level with the first key. This
-                    // throws if a group has no MedicinDoses.
-                    Dosages = response.RegimeSteps.SelectMany(s => s.MedicinDosages.OrderBy(d => doseKeyOrder.ContainsKey(d.MedicinDoses.First().NameKey) ? doseKeyOrder[d.MedicinDoses.First().NameKey] : 0))
+                    // in doseKeyOrder. Keys not found, and groups without MedicinDoses, sort as 0,
+                    // level with the first key.
+                    Dosages = response.RegimeSteps.SelectMany(s => s.MedicinDosages.OrderBy(d => d.MedicinDoses?.FirstOrDefault()?.NameKey is string key && doseKeyOrder.ContainsKey(key) ? doseKeyOrder[key] : 0))
                         .Select(d => new DosageModel(d, doseKeyOrder)).ToList();
 
                     Costs = GetCosts(RegimeSteps);
@@ -155,7 +155,7 @@ namespace SyriRex.ViewModels
                     {
                         return new HtnDetailStepModel(s, doseKeyOrder);
                     }).ToList();
-                    Dosages = response.RegimeSteps.SelectMany(s => s.MedicinDosages.OrderBy(d => doseKeyOrder.ContainsKey(d.MedicinDoses.First().NameKey) ? doseKeyOrder[d.MedicinDoses.First().NameKey] : 0))
+                    Dosages = response.RegimeSteps.SelectMany(s => s.MedicinDosages.OrderBy(d => d.MedicinDoses?.FirstOrDefault()?.NameKey is string key && doseKeyOrder.ContainsKey(key) ? doseKeyOrder[key] : 0))
                         .Select(d => new DosageModel(d, doseKeyOrder)).ToList();
 
                     Costs = GetCosts(RegimeSteps);

@@ -82,12 +82,12 @@ namespace SyriRex.ViewModels
         }
 
         /// <summary>
-        /// Re-evaluates whether each command can run after any property change; the disclaimer
-        /// command is not refreshed here.
+        /// Re-evaluates whether each command can run after any property change.
         /// </summary>
         protected override void InvalidateCommands(object sender, PropertyChangedEventArgs e)
         {
             AppVersionTappedCommand?.RaiseCanExecuteChanged();
+            DisclaimerTappedCommand?.RaiseCanExecuteChanged();
             MethodologyTappedCommand?.RaiseCanExecuteChanged();
             ReferencesTappedCommand?.RaiseCanExecuteChanged();
             OrganisationTappedCommand?.RaiseCanExecuteChanged();

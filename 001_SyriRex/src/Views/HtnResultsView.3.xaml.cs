@@ -156,7 +156,7 @@ namespace SyriRex.Views
             var regimeGrid = new Grid
             {
                 Margin = new Thickness(16, 0, 8, 6),
-                RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto,0"),
+                RowDefinitions = (RowDefinitionCollection)new RowDefinitionCollectionTypeConverter().ConvertFromInvariantString("Auto,Auto,Auto"),
                 RowSpacing = 0
             };
 

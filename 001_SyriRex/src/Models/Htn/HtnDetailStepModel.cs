@@ -16,9 +16,9 @@ namespace SyriRex.Models.Htn
       Currency = dto.Currency;
       RegimeCostFourWeeks = dto.RegimeCostFourWeeks;
       RegimeCostOneYear = dto.RegimeCostOneYear;
-      // Sorts dosages by the rank of their first medicine's name key; unknown keys rank 0 and come
-      // first.
-      MedicinDosages = dto.MedicinDosages.OrderBy(m => doseKeyOrder.ContainsKey(m.MedicinDoses?.First().NameKey) ? doseKeyOrder[m.MedicinDoses.First().NameKey] : 0).Select(d => new DosageModel(d, doseKeyOrder)).ToList();
+      // Sorts dosages by the rank of their first medicine's name key; unknown keys and dosages
+      // without doses rank 0 and come first.
+      MedicinDosages = dto.MedicinDosages.OrderBy(m => m.MedicinDoses?.FirstOrDefault()?.NameKey is string key && doseKeyOrder.ContainsKey(key) ? doseKeyOrder[key] : 0).Select(d => new DosageModel(d, doseKeyOrder)).ToList();
     }
 
     public int Index { get; set; }
