@@ -30,11 +30,11 @@ namespace SyriRex
 
         public App(AppEnvironment environment)
         {
-            var appVersionMajorAndMinorString = AppInfo.Version.ToString();
+            var appVersion = AppInfo.Version.ToString();
 
             // Registration must come before the Resolve call below, which reads the accepted
             // disclaimer version from the container.
-            AppContainer.RegisterDependencies(environment, AppID, appVersionMajorAndMinorString);
+            AppContainer.RegisterDependencies(environment, AppID, appVersion);
 
             InitializeComponent();
 

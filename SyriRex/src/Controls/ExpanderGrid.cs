@@ -53,10 +53,10 @@ namespace SyriRex.Controls
         protected override void OnParentSet()
         {
             base.OnParentSet();
-            if (Parent is ScrollView v)
+            if (Parent is ScrollView scrollView)
             {
-                v.SizeChanged += CheckLazyViewOnScreen;
-                v.Scrolled += CheckLazyViewOnScreen;
+                scrollView.SizeChanged += CheckLazyViewOnScreen;
+                scrollView.Scrolled += CheckLazyViewOnScreen;
             }
         }
 
@@ -87,16 +87,16 @@ namespace SyriRex.Controls
                 _boxesAdded = true;
             }
 
-            var ex = sender as ResultExpander;
+            var changedExpander = sender as ResultExpander;
 
-            if (ex != null)
+            if (changedExpander != null)
             {
-                int row = GetRow(ex.Parent);
-                if (ex.IsExpanded)
+                int row = GetRow(changedExpander.Parent);
+                if (changedExpander.IsExpanded)
                 {
                     foreach (var expander in _childExpanders)
                     {
-                        if (expander != ex)
+                        if (expander != changedExpander)
                         {
                             expander.IsExpanded = false;
                         }
@@ -107,7 +107,7 @@ namespace SyriRex.Controls
                         _topBoxView.Opacity = _boxViewOpacity;
                         // A negative bottom margin equal to the open panel's top margin stretches
                         // the top overlay over that gap.
-                        _topBoxView.Margin = new Thickness(0, 0, 0, -((View)ex.Parent).Margin.Top);
+                        _topBoxView.Margin = new Thickness(0, 0, 0, -((View)changedExpander.Parent).Margin.Top);
                         SetRowSpan(_topBoxView, row);
                     }
 

@@ -23,7 +23,7 @@ namespace SyriRex.ViewModels
         private HcvTherapyOverview _therapy;
         private IReadOnlyList<Hyperlink> _guidelineLinks;
         private IReadOnlyList<Reference> _sixMonthReferences;
-        private IReadOnlyList<Reference> _threeMonthReferences;
+        private IReadOnlyList<Reference> _references;
         private IReadOnlyList<CostModel> _costs;
         private IReadOnlyList<DosageAdverseEventModel> _dosageAdverseEvents;
         private ILocalize _localize;
@@ -38,9 +38,8 @@ namespace SyriRex.ViewModels
 
         public IReadOnlyList<Reference> References
         {
-            // References is backed by the three-month list, separate from SixMonthReferences.
-            get => _threeMonthReferences;
-            set => SetProperty(ref _threeMonthReferences, value);
+            get => _references;
+            set => SetProperty(ref _references, value);
         }
 
         public IReadOnlyList<Reference> SixMonthReferences
@@ -128,12 +127,12 @@ namespace SyriRex.ViewModels
                 // entry shares its DosageModel instance with the list shown.
                 foreach (var medicinDosage in details.RegimeStep?.MedicinDosages)
                 {
-                    var d = new DosageModel(medicinDosage);
-                    dosages.Add(d);
+                    var dosage = new DosageModel(medicinDosage);
+                    dosages.Add(dosage);
 
                     var adverseEvents = GetAdverseEvents(medicinDosage.AdverseEvents);
 
-                    dosageAdverseEvents.Add(new DosageAdverseEventModel {Dosage = d, AdverseEvents = adverseEvents});
+                    dosageAdverseEvents.Add(new DosageAdverseEventModel {Dosage = dosage, AdverseEvents = adverseEvents});
                 }
 
                 Dosages = dosages;
@@ -189,7 +188,6 @@ namespace SyriRex.ViewModels
                     {
                         AdverseEventName = ae.AdverseEventNameKey,
                         Frequency = ae.FrequencyKey,
-                        ae.FrequencyKey,
                         ae.SortOrder
                     })
                 .OrderBy(ae => ae.SortOrder)

@@ -106,9 +106,9 @@ namespace SyriRex.ViewModels
 
         public ICommand SetOptionCommand { get; private set; }
 
-        public PatientProfileViewModel(INavigation navigation, IPatientProfileService searchService) : base(navigation)
+        public PatientProfileViewModel(INavigation navigation, IPatientProfileService patientProfileService) : base(navigation)
         {
-            _patientProfileService = searchService;
+            _patientProfileService = patientProfileService;
 
             _translateExtension = new TranslateExtension();
             SearchCommand = new AsyncCommand(Search, CanSearch);
@@ -126,29 +126,29 @@ namespace SyriRex.ViewModels
             return model.IsEnabled && !_navigation.IsNavigating;
         }
 
-        private async Task Select(ProfileOptionModel arg)
+        private async Task Select(ProfileOptionModel profileOption)
         {
             var popup = new SelectView();
             var context = popup.BindingContext as SelectViewModel;
 
-            context.Initialize(arg);
+            context.Initialize(profileOption);
             // Marks the question as open for the view; the Disappearing handler clears it again
             // however the popup closes.
-            arg.Selected = true;
+            profileOption.Selected = true;
             // Subscribed on a new popup every time, so each handler belongs to a single popup
             // instance.
             context.SelectionChanged += RefreshViewModel;
-            popup.Disappearing += (a, b) =>
+            popup.Disappearing += (sender, e) =>
             {
-                arg.Selected = false;
+                profileOption.Selected = false;
             };
 
-            if (arg.NoticeType == ProfileCategoryNoticeType.HtnEtiologyInfo)
+            if (profileOption.NoticeType == ProfileCategoryNoticeType.HtnEtiologyInfo)
             {
                 _triggeredHtnEtiologyInfo = true;
                 RaisePropertyChanged(nameof(HtnEtiologyInfoIsVisible));
             }
-            else if (arg.NoticeType == ProfileCategoryNoticeType.HtnComorbidityInfo)
+            else if (profileOption.NoticeType == ProfileCategoryNoticeType.HtnComorbidityInfo)
             {
                 _triggeredHtnComorbidityInfo = true;
                 RaisePropertyChanged(nameof(HtnComorbidityInfoIsVisible));
@@ -208,12 +208,12 @@ namespace SyriRex.ViewModels
         /// </summary>
         public override async Task OnNavigated(object parameter)
         {
-            if (parameter is PatientProfileViewModelParameter castedParameter)
+            if (parameter is PatientProfileViewModelParameter profileParameter)
             {
-                DomainName = _translateExtension.Translate(castedParameter.DomainName);
+                DomainName = _translateExtension.Translate(profileParameter.DomainName);
 
-                _domain = castedParameter.Domain;
-                var template = await _patientProfileService.GetPatientProfileTemplate(castedParameter.Domain);
+                _domain = profileParameter.Domain;
+                var template = await _patientProfileService.GetPatientProfileTemplate(profileParameter.Domain);
                 // Names are translated once here; the models then keep the translated text.
                 ProfileOptions = template.ProfileCategories.Select(o => new ProfileOptionModel
                 {

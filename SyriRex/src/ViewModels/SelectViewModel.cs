@@ -64,18 +64,18 @@ namespace SyriRex.ViewModels
         public SelectViewModel(INavigation navigation) : base(navigation)
         {
             ConfirmCommand = new AsyncCommand(Confirm, CanConfirm);
-            OptionTappedCommand = new AsyncAwaitBestPractices.MVVM.AsyncCommand<ProfileOptionItemModel, ProfileOptionItemModel>(OptionTapped, CanTapOption);
+            OptionTappedCommand = new AsyncCommand<ProfileOptionItemModel, ProfileOptionItemModel>(OptionTapped, CanTapOption);
         }
 
-        public void Initialize(ProfileOptionModel arg)
+        public void Initialize(ProfileOptionModel profileOption)
         {
-            Title = arg.Name;
+            Title = profileOption.Name;
             // Copies the items so taps do not touch the source until SaveValues runs; the Warning
             // field is not copied.
-            Options = arg.OptionItems.Select(oi => new ProfileOptionItemModel() { Id = oi.Id, Name = oi.Name, Selected = oi.Selected, IsEnabled = oi.IsEnabled }).ToList();
-            _optionsReference = arg.OptionItems;
-            Type = arg.Type;
-            ProfileOptionModel = arg;
+            Options = profileOption.OptionItems.Select(oi => new ProfileOptionItemModel() { Id = oi.Id, Name = oi.Name, Selected = oi.Selected, IsEnabled = oi.IsEnabled }).ToList();
+            _optionsReference = profileOption.OptionItems;
+            Type = profileOption.Type;
+            ProfileOptionModel = profileOption;
         }
 
         private void SaveValues()

@@ -81,7 +81,7 @@ namespace SyriRex.Views
             tableHeader.Children.Add(CreateTableHeaderLabel("AEPercentage", 2));
             tableHeader.Children.Add(CreateTableHeaderLabel("CostHeader", 3));
             var qualityLabel = CreateTableHeaderLabel("QoE", 4);
-            // Quality of experience spans the last two columns, so its header covers both the
+            // Quality of evidence spans the last two columns, so its header covers both the
             // 30-unit column and the .8* column of each row beneath it.
             Grid.SetColumnSpan(qualityLabel, 2);
             tableHeader.Children.Add(qualityLabel);

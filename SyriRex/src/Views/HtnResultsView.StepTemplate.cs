@@ -81,7 +81,7 @@ namespace SyriRex.Views
                 tableHeaderGrid.Children.Add(CreateTableHeaderLabel("BPCPercentage", 1, 1));
                 tableHeaderGrid.Children.Add(CreateTableHeaderLabel("AEPercentage", 2, 1));
                 tableHeaderGrid.Children.Add(CreateTableHeaderLabel("CostHeader", 3, 1));
-                // The quality-of-life header spans the fixed 30-unit column and the last star
+                // The quality-of-evidence header spans the fixed 30-unit column and the last star
                 // column, so it covers columns 4 and 5.
                 tableHeaderGrid.Children.Add(CreateTableHeaderLabel("QoE", 4, 2));
 
