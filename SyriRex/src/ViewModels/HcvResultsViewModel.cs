@@ -84,7 +84,7 @@ namespace SyriRex.ViewModels
                 // order is set afterwards through SortOrder, not list position.
                 var regimeGroups = findTherapyResponse.RegimeGroups
                     .Select(
-                        (g, i) => new HcvRegimeGroup
+                        g => new HcvRegimeGroup
                         {
                             Name = g.NameKey,
                             Regimes = g.Regimes
@@ -126,8 +126,7 @@ namespace SyriRex.ViewModels
             }
 
             var sorted = groups.OrderByDescending(r => r.BestTherapy, _hcvTherapyComparer).ToList();
-            var count = sorted.Count();
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < sorted.Count; i++)
             {
                 // The lookup is by reference, so each group receives the rank of its own position
                 // in the sorted copy.

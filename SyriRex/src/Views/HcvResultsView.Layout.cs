@@ -14,16 +14,6 @@ namespace SyriRex.Views {
         private ContentPage TherapyListViewRoot;
 
         /// <summary>
-        /// Loads the regimen group template for the page that holds it.
-        /// </summary>
-        private class p {
-            public object[] parentValues;
-            public HcvResultsView root;
-
-            public object LoadDataTemplate() => root.LoadResultTemplate();
-        }
-
-        /// <summary>
         /// Builds the page in code; the info button shows only when groups exist, the not-found
         /// message only when groups are empty.
         /// </summary>
@@ -85,12 +75,7 @@ namespace SyriRex.Views {
             };
             regimeGrid.SetBinding(BindableLayout.ItemsSourceProperty, "RegimeGroups");
 
-            var regimeTemplate = new DataTemplate();
-            var templateLoader = new p();
-            templateLoader.parentValues = new object[] { regimeTemplate, regimeGrid, scrollView, grid, bottomBar, this };
-            templateLoader.root = this;
-            ((IDataTemplate)regimeTemplate).LoadTemplate = new Func<object>(templateLoader.LoadDataTemplate);
-            BindableLayout.SetItemTemplate(regimeGrid, regimeTemplate);
+            BindableLayout.SetItemTemplate(regimeGrid, new DataTemplate(LoadResultTemplate));
 
             scrollView.Content = regimeGrid;
             grid.Children.Add(scrollView);

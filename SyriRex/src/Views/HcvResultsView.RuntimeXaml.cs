@@ -13,7 +13,7 @@ namespace SyriRex.Views
         {
             global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(global::SyriRex.Views.HcvResultsView));
             // FindByName returns null if no element has this name or it is not a ContentPage.
-            this.TherapyListViewRoot = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>((global::Xamarin.Forms.Element)this, "TherapyListViewRoot");
+            this.TherapyListViewRoot = global::Xamarin.Forms.NameScopeExtensions.FindByName<global::Xamarin.Forms.ContentPage>(this, "TherapyListViewRoot");
         }
     }
 }

@@ -13,13 +13,11 @@ namespace SyriRex.Views {
         }
 
         private void ExpandAll_Tapped(object sender, EventArgs e) {
-            var layout = (StackLayout)this.StackLayout;
             // The snapshot keeps the loop valid even if expanding changes the layout's children.
-            var children = layout.Children.ToList();
-            foreach (var child in children) {
+            foreach (var child in StackLayout.Children.ToList()) {
                 // Only direct Expander children open; expanders nested inside other layouts stay
                 // as they are.
-                if(child is Expander expander && expander != null) {
+                if(child is Expander expander) {
                     expander.IsExpanded = true;
                 }
             }
