@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using SyriRex.Interfaces;
+using SyriRex.Shared;
 using SyriRex.Shared.Request;
 using SyriRex.Shared.Response;
 
@@ -27,7 +28,7 @@ namespace SyriRex.Services
       };
 
       // The trailing 5 is passed straight to PostAsync on both endpoints.
-      return await _backendService.PostAsync<VersionResponse, BasicRequest>("version/getdatabaseupdates", request, 5);
+      return await _backendService.PostAsync<VersionResponse, BasicRequest>(BackendPaths.GetDatabaseUpdateVersions, request, 5);
     }
 
     /// <summary>
@@ -41,7 +42,7 @@ namespace SyriRex.Services
         RequestInfo = _requestInfo
       };
 
-      return await _backendService.PostAsync<bool, BasicRequest>("version/appversionissupported", request, 5);
+      return await _backendService.PostAsync<bool, BasicRequest>(BackendPaths.AppVersionIsSupported, request, 5);
     }
   }
 }

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using SyriRex.Constants;
 using SyriRex.Interfaces;
 using Xamarin.Forms;
 
@@ -13,12 +14,12 @@ namespace SyriRex.Services
     /// Null when the key is missing or its value does not parse as an int, meaning no disclaimer
     /// accepted yet.
     /// </summary>
-    public int? AcceptedDisclaimerVersion => Application.Current.Properties.TryGetValue(nameof(AcceptedDisclaimerVersion), out var value) && int.TryParse(value.ToString(), out int intValue) ? (int?)intValue : null;
+    public int? AcceptedDisclaimerVersion => Application.Current.Properties.TryGetValue(ApplicationPropertyKeys.AcceptedDisclaimerVersionKey, out var value) && int.TryParse(value.ToString(), out int intValue) ? (int?)intValue : null;
 
     public async Task SetAcceptedDisclaimerVersion(int value)
     {
       // Saved as a string, matching the parse in the getter.
-      await SetValue(nameof(AcceptedDisclaimerVersion), value.ToString());
+      await SetValue(ApplicationPropertyKeys.AcceptedDisclaimerVersionKey, value.ToString());
     }
 
     async Task SetValue(string key, string value)

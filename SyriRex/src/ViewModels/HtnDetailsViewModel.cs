@@ -184,9 +184,9 @@ namespace SyriRex.ViewModels
 
         string GetPatientCountString(int patientCount)
         {
-            // Counts below 10 are shown as "-" instead of a number, so 9 gives "-" and 10 gives
-            // "10".
-            return patientCount < 10 ? "-" : patientCount.ToString();
+            // Counts below the minimum are shown as "-" instead of a number, so 9 gives "-" and 10
+            // gives "10".
+            return patientCount < Shared.Constants.Constants.MinPatientCount ? "-" : patientCount.ToString();
         }
 
         HtnRegimeQoE AggregateRegimeStepsQoE(HtnRegime regime)
@@ -250,7 +250,7 @@ namespace SyriRex.ViewModels
         {
             // Events are ordered by SortOrder, and ties are broken alphabetically by name key so
             // the list order stays stable.
-            return adverseEvents.Select(ae => new { AdverseEventName = ae.AdverseEventNameKey, ae.FrequencyKey, Frequency = ae.FrequencyKey, ae.SortOrder })
+            return adverseEvents.Select(ae => new { AdverseEventName = ae.AdverseEventNameKey, Frequency = ae.FrequencyKey, ae.SortOrder })
                 .OrderBy(ae => ae.SortOrder).ThenBy(ae => ae.AdverseEventName).Select(ae => new AdverseEventModel()
                 {
                     AdverseEventName = ae.AdverseEventName,
@@ -262,13 +262,13 @@ namespace SyriRex.ViewModels
         {
             // A reference counts as a duplicate when author, issue date, journal name and URL all
             // match. The first one seen is kept, and the input order is preserved.
-            var hash = new HashSet<(string Author, string JournalIssueDate, string JournalName, string Url)>();
+            var seenReferences = new HashSet<(string Author, string JournalIssueDate, string JournalName, string Url)>();
             var referenceList = new List<Reference>();
             foreach (var reference in references)
             {
-                if (!hash.Contains((reference.Author, reference.JournalIssueDate, reference.JournalName, reference.Url)))
+                if (!seenReferences.Contains((reference.Author, reference.JournalIssueDate, reference.JournalName, reference.Url)))
                 {
-                    hash.Add((reference.Author, reference.JournalIssueDate, reference.JournalName, reference.Url));
+                    seenReferences.Add((reference.Author, reference.JournalIssueDate, reference.JournalName, reference.Url));
                     referenceList.Add(new Reference(reference));
                 }
             }
