@@ -33,10 +33,8 @@ namespace SyriRex.ViewModels
         public override async Task OnNavigated(object parameter = null)
         {
             Version = DependencyService.Get<IVersionHelper>().GetAppVersion();
-            var allDatabaseVersions = (await _appInfoService.GetDatabaseUpdateVersions())
+            DatabaseVersions = (await _appInfoService.GetDatabaseUpdateVersions())
                 .DatabaseDomainVersions.ToList();
-
-            DatabaseVersions = allDatabaseVersions;
         }
 
         protected override void InvalidateCommands(object sender, System.ComponentModel.PropertyChangedEventArgs e)

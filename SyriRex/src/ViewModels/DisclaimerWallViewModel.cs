@@ -31,7 +31,7 @@ namespace SyriRex.ViewModels
         public override async Task OnNavigated(object parameter)
         {
             // A non-bool or missing parameter counts as not accepted, skipping the version check.
-            var isAccepted = parameter is bool && (bool) parameter;
+            var isAccepted = parameter is true;
 
             if (isAccepted)
             {
