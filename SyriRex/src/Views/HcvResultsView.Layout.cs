@@ -1,5 +1,4 @@
 namespace SyriRex.Views {
-    using System;
     using Xamarin.Forms;
     using Xamarin.Forms.Internals;
     using Xamarin.Forms.Xaml;
